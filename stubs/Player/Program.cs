@@ -45,9 +45,9 @@ static class Player
         while (!Application.quitRequested && !commands.IsCompleted)
         {
             string command;
+            Frame();
             if (commands.TryTake(out command))
                 Run(command.Trim());
-            Frame();
         }
         Engine.Quit();
         return 0;
@@ -77,6 +77,7 @@ static class Player
                 Engine.Touch(new Vector2(F(words[1]), F(words[2])), true);
                 Frame();
                 Engine.Touch(new Vector2(F(words[1]), F(words[2])), false);
+                Frame();
                 break;
             case "drag":
                 Vector2 from = new Vector2(F(words[1]), F(words[2])), to = new Vector2(F(words[3]), F(words[4]));
@@ -86,12 +87,14 @@ static class Player
                     Frame();
                 }
                 Engine.Touch(to, false);
+                Frame();
                 break;
             case "key":
                 KeyCode key = Enum.Parse<KeyCode>(rest, true);
                 Engine.Key(key, true);
                 Frame();
                 Engine.Key(key, false);
+                Frame();
                 break;
             case "type":
                 Engine.Type(rest);
