@@ -10,13 +10,24 @@ using Xunit;
 /// </summary>
 public abstract class Scene
 {
+    /// <summary>What the game logged during the test.</summary>
+    protected readonly StringWriter m_log = new StringWriter();
+
     protected Scene()
     {
+        System.Console.SetOut(m_log);
         Engine.Clear();
         Time.timeScale = 1f;
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
         File.Delete(prefs);
         PlayerPrefs.FilePath = prefs;
+    }
+
+    /// <summary>Opens a screen as the game does and lets it start.</summary>
+    protected static void Open(string screen)
+    {
+        RootControl.changeScreen(screen);
+        Frames(2);
     }
 
     protected static void Frames(int count = 1, float deltaTime = 1f / 30f)
