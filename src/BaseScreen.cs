@@ -122,7 +122,7 @@ public class BaseScreen : MonoBehaviour
         if (m_popUp == null)
         {
             m_popUp = addElement("PopUp", "UI/Textures/Varios/pop-up", new Vector3(0.5f, 0.45f, 10), Anchor.center, null, false);
-            m_errorMessageTop = addText("PopUpTitle", string.Empty, new Rect(0, 0.15f, 0.8f, 0.0447f), TextAlignment.Center, true, Color.white, TextElement.FontSize.Big, m_popUp.transform).GetComponent<GUIText>();
+            m_errorMessageTop = addText("PopUpTitle", string.Empty, new Rect(0, 0.15f, 0.8f, 0.0447f), TextAlignment.Center, false, Color.white, TextElement.FontSize.Big, m_popUp.transform).GetComponent<GUIText>();
             m_errorMessage = addText("PopUpText", string.Empty, new Rect(0, 0.03f, 0.8f, 0.0447f), TextAlignment.Center, false, Color.white, TextElement.FontSize.Medium, m_popUp.transform).GetComponent<GUIText>();
 
             GameObject ok = addElement("PopUpOK", "UI/Textures/Botones/btn_peqX", new Vector3(0, -0.23f, 1), Anchor.center, m_popUp.transform, false);

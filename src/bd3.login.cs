@@ -310,7 +310,7 @@ public class MenuLoginValbeza : BaseScreen
                 Court.SetUnlockedValbezaPlayers(playerInfo);
             }
 
-            string campana = user["texto_campana"].ToString();
+            string campana = user["texto_campana"] as string;
             if (campana != null)
             {
                 ShowPopUp(campana, LocalizationManager.GetTextById(158));

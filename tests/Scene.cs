@@ -1,26 +1,51 @@
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty scene and fresh PlayerPrefs, and drives the frame loop.
+/// Each test starts from an empty scene and fresh PlayerPrefs, and drives the frame loop. Tracking
+/// is started once for the process, as the game does, and its object is kept between tests.
 /// </summary>
 public abstract class Scene
 {
+    static readonly string s_prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
+    static WebApplication s_server;
+
     /// <summary>What the game logged during the test.</summary>
     protected readonly StringWriter m_log = new StringWriter();
+
+    static Scene()
+    {
+        File.Delete(s_prefs);
+        PlayerPrefs.FilePath = s_prefs;
+        BIInterface.Init();
+    }
 
     protected Scene()
     {
         System.Console.SetOut(m_log);
-        Engine.Clear();
+        Engine.Clear(o => o.name == "BIMAnager");
         Time.timeScale = 1f;
-        string prefs = Path.Combine(Path.GetTempPath(), "game-tests-prefs.json");
-        File.Delete(prefs);
-        PlayerPrefs.FilePath = prefs;
+        File.Delete(s_prefs);
+        PlayerPrefs.FilePath = s_prefs;
+    }
+
+    /// <summary>The server stand-in on a free port; the game's HTTP goes through it as its proxy.</summary>
+    protected static string Server()
+    {
+        if (s_server == null)
+        {
+            s_server = GameServer.Create("http://127.0.0.1:0");
+            s_server.StartAsync().Wait();
+            HttpClient.DefaultProxy = new WebProxy(s_server.Urls.First());
+        }
+        return s_server.Urls.First();
     }
 
     /// <summary>Opens a screen as the game does and lets it start.</summary>
@@ -36,9 +61,28 @@ public abstract class Scene
             Engine.Step(deltaTime);
     }
 
+    /// <summary>Frames until the condition holds, for at most five seconds of real time.</summary>
+    protected static void FramesUntil(System.Func<bool> condition)
+    {
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition() && clock.Elapsed.TotalSeconds < 5)
+        {
+            Frames();
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
     protected static GameObject Find(string name)
     {
         return Engine.Scene.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+    }
+
+    protected static void Key(KeyCode key)
+    {
+        Engine.Key(key, true);
+        Frames();
+        Engine.Key(key, false);
+        Frames(2);
     }
 
     /// <summary>Press and release at the centre of the named element.</summary>

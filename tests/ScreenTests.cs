@@ -24,7 +24,7 @@ public class ScreenTests : Scene
         Assert.Equal("btnVolumenOff", Texture("Silencio"));
 
         PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-        Engine.Clear();
+        Engine.Clear(o => o.name == "BIMAnager");
         Open("MenuInicioNew");
         Assert.Equal("btnVolumenOff", Texture("Silencio"));
         Tap("Silencio");
@@ -57,10 +57,7 @@ public class ScreenTests : Scene
         Assert.NotNull(Find("MenuInicioNew"));
 
         Open("MenuEligeModoNew");
-        Engine.Key(KeyCode.Escape, true);
-        Frames();
-        Engine.Key(KeyCode.Escape, false);
-        Frames(2);
+        Key(KeyCode.Escape);
         Assert.NotNull(Find("MenuInicioNew"));
 
         Open("MenuEligeModoNew");

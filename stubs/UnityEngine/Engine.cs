@@ -74,11 +74,11 @@ namespace UnityEngine
             PlayerPrefs.Save();
         }
 
-        /// <summary>Empties the scene (between tests).</summary>
-        public static void Clear()
+        /// <summary>Empties the scene (between tests), but for the objects kept.</summary>
+        public static void Clear(Func<GameObject, bool> keep = null)
         {
-            foreach (GameObject go in objects.ToList()) DestroyObject(go);
-            coroutines.Clear();
+            foreach (GameObject go in objects.ToList()) if (keep == null || !keep(go)) DestroyObject(go);
+            coroutines.RemoveAll(c => c.owner.m_destroyed);
             destroyQueue.Clear();
         }
 
