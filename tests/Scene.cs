@@ -43,8 +43,8 @@ public abstract class Scene
         {
             s_server = GameServer.Create("http://127.0.0.1:0");
             s_server.StartAsync().Wait();
-            HttpClient.DefaultProxy = new WebProxy(s_server.Urls.First());
         }
+        HttpClient.DefaultProxy = new WebProxy(s_server.Urls.First());
         return s_server.Urls.First();
     }
 
