@@ -177,14 +177,15 @@ public class AdManager : MonoBehaviour
             return;
         }
 
-        m_bannerGUITexture.texture = m_bannerTextures[m_curFrame];
-        // frameTime is in milliseconds; 250 becomes 0.25 s. The texture list index and the frames
-        // key are treated as the same frame number.
-        m_curTime = m_curAdData.frames[m_curFrame].frameTime / 1000f;
+        // The frame shown is m_curFrame, so a tap opens that frame's link.
         m_curFrame++;
         // Wraps around; with 3 frames the order is 0, 1, 2, 0.
         if (m_curFrame >= m_totalFrames)
             m_curFrame = 0;
+        m_bannerGUITexture.texture = m_bannerTextures[m_curFrame];
+        // frameTime is in milliseconds; 250 becomes 0.25 s. The texture list index and the frames
+        // key are treated as the same frame number.
+        m_curTime = m_curAdData.frames[m_curFrame].frameTime / 1000f;
     }
 
     #endregion
@@ -214,6 +215,7 @@ public class AdManager : MonoBehaviour
 
         m_banner.transform.localScale = Vector3.zero;
         m_banner.GetComponent<GUITexture>().texture = m_bannerTextures[0];
+        m_curTime = m_curAdData.frames[0].frameTime / 1000f;
 
         // For GUI elements, z sets the draw order among them.
         m_banner.transform.position = new Vector3(0, 0, 10);

@@ -296,8 +296,11 @@ public class BIManager : MonoBehaviour
 			date = urlValues[9];
 			break;
 		case BIInterface.EventType.Reto:
-		case BIInterface.EventType.Publicidad:
 			date = urlValues [10];
+			break;
+		case BIInterface.EventType.Publicidad:
+			// The ad link before the date holds slashes of its own, so the date is the last segment.
+			date = urlValues [urlValues.Length - 2];
 			break;
 		case BIInterface.EventType.InicioPartido:
 		case BIInterface.EventType.FinPartido:

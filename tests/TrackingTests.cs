@@ -1,0 +1,92 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TrackingTests : Scene
+{
+    static int s_event;
+
+    /// <summary>A Login event URL of this test's device, dated by a counter.</summary>
+    static string LoginUrl(string device)
+    {
+        return "http://biservices.example/g00001/" + device + "/e00001/f00004/p00003/99999/2026010100" + (++s_event).ToString("0000") + "/";
+    }
+
+    static int Received(string device)
+    {
+        lock (GameServer.Received)
+            return GameServer.Received.Count(u => u.Contains("/" + device + "/"));
+    }
+
+    static BIManager Manager()
+    {
+        BIManager manager = new GameObject("Manager").AddComponent<BIManager>();
+        manager.Init();
+        return manager;
+    }
+
+    static void Send(BIManager manager, string url)
+    {
+        manager.SendBIEvent(url);
+        Frames();
+    }
+
+    [Fact]
+    public void NothingIsSentUntilTwoEventsWait()
+    {
+        Server();
+        BIManager manager = Manager();
+        Send(manager, LoginUrl("batch"));
+        FramesUntil(() => Received("batch") > 0);
+        Assert.Equal(0, Received("batch"));
+        Send(manager, LoginUrl("batch"));
+        FramesUntil(() => Received("batch") == 2);
+        Assert.Equal(2, Received("batch"));
+    }
+
+    [Fact]
+    public void AFailedSendIsRetriedInALaterRound()
+    {
+        BIManager manager = Manager();
+        Server();
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+        Send(manager, LoginUrl("retry"));
+        Send(manager, LoginUrl("retry"));
+        FramesUntil(() => m_log.ToString().Split("ERROR EN LA LLAMADA").Length == 3);
+        Server();
+        Send(manager, LoginUrl("retry"));
+        FramesUntil(() => Received("retry") == 3);
+        Assert.Equal(3, Received("retry"));
+    }
+
+    [Fact]
+    public void UnsentEventsAreSavedAndReloadedAndARoundSendsTenAtMost()
+    {
+        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+        BIManager manager = Manager();
+        for (int i = 0; i < 12; i++)
+            Send(manager, LoginUrl("saved"));
+        manager.SaveEventsToMemory();
+        Assert.True(PlayerPrefs.HasKey("BIEvent#11"));
+
+        Server();
+        Engine.Clear(o => o.name == "BIMAnager");
+        BIManager reloaded = Manager();
+        Assert.False(PlayerPrefs.HasKey("BIEvent#0"));
+        Send(reloaded, LoginUrl("saved"));
+        FramesUntil(() => Received("saved") == 10);
+        Frames(10);
+        Assert.Equal(10, Received("saved"));
+    }
+
+    [Fact]
+    public void EachEventTypeReadsItsOwnDate()
+    {
+        BIManager manager = Manager();
+        string head = "http://biservices.example/g00001/dev/";
+        Assert.Equal("20260101120000", manager.GetDateFromEventUrl(head + "e00008/f00004/p00003/99999/20260101120000/"));
+        Assert.Equal("20260101120001", manager.GetDateFromEventUrl(head + "e00002/f00004/p00003/99999/id99999/20260101120001/"));
+        Assert.Equal("20260101120002", manager.GetDateFromEventUrl(head + "e00006/f00004/p00003/99999/http://ads.example/a/b/20260101120002/"));
+        Assert.Equal("20260101120003", manager.GetDateFromEventUrl(head + "e00010/f00004/p00003/99999/m00003/SI/20260101120003/1/9999/"));
+    }
+}
