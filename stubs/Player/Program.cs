@@ -1,6 +1,7 @@
 // Stand-in for the engine's player (not the engine): puts the start component into an empty scene,
 // pumps frames in real time and reads one command a line from standard input:
 //   tap X Y | drag X1 Y1 X2 Y2 | key NAME | type TEXT | wait S | show | screen NAME | quit
+// (screen NAME opens a screen, or under MenuManager a menu, standing in for the absent match code)
 // Arguments: [START] [WIDTHxHEIGHT]; START is Root (default) or MenuManager.
 using System;
 using System.Collections.Concurrent;
@@ -15,6 +16,7 @@ static class Player
     const float FrameTime = 1f / 30f;
     static readonly Stopwatch s_clock = Stopwatch.StartNew();
     static double s_lastFrame;
+    static Component s_start;
 
     static int Main(string[] args)
     {
@@ -41,7 +43,7 @@ static class Player
             commands.CompleteAdding();
         }) { IsBackground = true }.Start();
 
-        new GameObject(start).AddComponent(startType);
+        s_start = new GameObject(start).AddComponent(startType);
         while (!Application.quitRequested && !commands.IsCompleted)
         {
             string command;
@@ -108,7 +110,10 @@ static class Player
                 Show();
                 break;
             case "screen":
-                RootControl.changeScreen(rest);
+                if (s_start is MenuManager)
+                    ((MenuManager)s_start).ChangeState(rest);
+                else
+                    RootControl.changeScreen(rest);
                 break;
             case "quit":
                 Application.quitRequested = true;
@@ -123,12 +128,13 @@ static class Player
     {
         foreach (GameObject o in Engine.Scene.Where(o => o.activeInHierarchy).ToList())
         {
+            string name = o.name == "MainTexture" ? o.transform.parent.name : o.name;
             GUITexture texture = o.GetComponent<GUITexture>();
             if (texture != null && texture.enabled)
-                Console.WriteLine("texture {0} [{1}] {2}", o.name, texture.texture ? texture.texture.name : "none", texture.GetScreenRect());
+                Console.WriteLine("texture {0} [{1}] {2}", name, texture.texture ? texture.texture.name : "none", texture.GetScreenRect());
             GUIText text = o.GetComponent<GUIText>();
             if (text != null && text.enabled)
-                Console.WriteLine("text {0}: {1}", o.name, text.text);
+                Console.WriteLine("text {0}: {1} at {2}", o.name, text.text, text.GetScreenPosition());
         }
         foreach (string record in GUI.records)
             Console.WriteLine("gui " + record);
