@@ -29,6 +29,7 @@ public class CameraShake : MonoBehaviour
         m_lastCamPos = m_mainCamera.transform.position;
         // Countdown in seconds; the shake stops on the first frame after it drops below 0.
         m_curTime = time;
+        m_intensity = intensity;
         m_alive = true;
     }
 	

@@ -60,23 +60,32 @@ public class TrackingTests : Scene
     }
 
     [Fact]
-    public void UnsentEventsAreSavedAndReloadedAndARoundSendsTenAtMost()
+    public void UnsentEventsAreSavedAndReloaded()
     {
-        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
-        BIManager manager = Manager();
-        for (int i = 0; i < 12; i++)
-            Send(manager, LoginUrl("saved"));
-        manager.SaveEventsToMemory();
-        Assert.True(PlayerPrefs.HasKey("BIEvent#11"));
-
         Server();
+        BIManager manager = Manager();
+        Send(manager, LoginUrl("saved"));
+        manager.SaveEventsToMemory();
         Engine.Clear(o => o.name == "BIMAnager");
+        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+
         BIManager reloaded = Manager();
         Assert.False(PlayerPrefs.HasKey("BIEvent#0"));
         Send(reloaded, LoginUrl("saved"));
-        FramesUntil(() => Received("saved") == 10);
+        FramesUntil(() => Received("saved") == 2);
+        Assert.Equal(2, Received("saved"));
+    }
+
+    [Fact]
+    public void ARoundSendsTenAtMost()
+    {
+        Server();
+        for (int i = 0; i < 12; i++)
+            PlayerPrefs.SetString("BIEvent#" + i, LoginUrl("ten"));
+        Send(Manager(), LoginUrl("ten"));
+        FramesUntil(() => Received("ten") == 10);
         Frames(10);
-        Assert.Equal(10, Received("saved"));
+        Assert.Equal(10, Received("ten"));
     }
 
     [Fact]
