@@ -39,9 +39,7 @@ public class MenuTests : Scene
     [Fact]
     public void ExitEndsTheMatchAndGoesToTheMainMenu()
     {
-        Root.instance = new GameObject("Root").AddComponent<Root>();
-        Root.instance.enabled = false;
-        Root.instance.appState = Root.ApplicationState.MenusInGame;
+        InState(Root.ApplicationState.MenusInGame);
         Start().ChangeState("MenuConfirmarSalir");
         Frames();
         Press("EXIT");

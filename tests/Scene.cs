@@ -48,6 +48,14 @@ public abstract class Scene
         return s_server.Urls.First();
     }
 
+    /// <summary>The application is in this state; Root itself does not start (tracking already has).</summary>
+    protected static void InState(Root.ApplicationState state)
+    {
+        Root.instance = new GameObject("Root").AddComponent<Root>();
+        Root.instance.enabled = false;
+        Root.instance.appState = state;
+    }
+
     /// <summary>Opens a screen as the game does and lets it start.</summary>
     protected static void Open(string screen)
     {

@@ -84,8 +84,7 @@ public class ScreenTests : Scene
     [Fact]
     public void LanguageChoiceChangesTheTextsAndCloseFollowsTheApplicationState()
     {
-        Root.instance = new GameObject("Root").AddComponent<Root>();
-        Root.instance.enabled = false;
+        InState(Root.ApplicationState.Menus);
         Open("MenuIdiomasNew");
         Tap("Espanol");
         Assert.Equal("OPCIONES", Text("Title"));
@@ -116,9 +115,7 @@ public class ScreenTests : Scene
     [Fact]
     public void LeavingTheMatchRestoresTimeAndEndsIt()
     {
-        Root.instance = new GameObject("Root").AddComponent<Root>();
-        Root.instance.enabled = false;
-        Root.instance.appState = Root.ApplicationState.MenusInGame;
+        InState(Root.ApplicationState.MenusInGame);
         Open("MenuConfirmaSalirNew");
         Tap("No");
         Assert.Contains("MenuOpcionesInGameNew", m_log.ToString());
