@@ -38,7 +38,7 @@ public class AdTests : Scene
     [Fact]
     public void WithNoServerTheDefaultBannerStays()
     {
-        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+        ServerStopped();
         StartAds();
         FramesUntil(() => m_log.ToString().Contains("ADS NOT LOADED"));
         Frames(60);

@@ -92,7 +92,7 @@ public class HelperTests : Scene
         Blackboard.AddNewMatch();
         Blackboard.AddNewMatch();
         PlayerPrefs.Save();
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        Restart();
         Assert.Equal(2f, Blackboard.GetMatchId());
         for (int i = 0; i < 50; i++)
         {

@@ -73,7 +73,7 @@ public class LoginTests : Scene
     public void AServerThatDoesNotAnswerShowsTheServerError()
     {
         Open("MenuLoginValbeza");
-        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+        ServerStopped();
         Login("jugador1", "canasta");
         FramesUntil(() => Find("PopUp") != null);
         Server();
@@ -87,8 +87,7 @@ public class LoginTests : Scene
         Open("MenuLoginValbeza");
         Tap("TickTextBox");
         Login("jugador1", "canasta");
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-        Engine.Clear(o => o.name == "BIMAnager");
+        Restart();
         Open("MenuLoginValbeza");
         Assert.Equal("jugador1", Text("textUser"));
         Assert.Equal("*******", Text("textPassword"));

@@ -5,14 +5,14 @@ using Xunit;
 public class RootTests
 {
     /// <summary>Runs the player with these commands and returns what it printed.</summary>
-    public static string Play(string commands, string proxy = null)
+    static string Play(string commands)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Player.dll"))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true
         };
-        start.Environment["http_proxy"] = proxy ?? "http://127.0.0.1:9";
+        start.Environment["http_proxy"] = "http://127.0.0.1:9";
         using (Process player = Process.Start(start))
         {
             player.StandardInput.Write(commands);

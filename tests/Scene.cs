@@ -30,10 +30,28 @@ public abstract class Scene
     protected Scene()
     {
         System.Console.SetOut(m_log);
-        Engine.Clear(o => o.name == "BIMAnager");
+        ClearScene();
         Time.timeScale = 1f;
         File.Delete(s_prefs);
         PlayerPrefs.FilePath = s_prefs;
+    }
+
+    static void ClearScene()
+    {
+        Engine.Clear(o => o.name == "BIMAnager");
+    }
+
+    /// <summary>As at the next run: an empty scene, and PlayerPrefs read back from their file.</summary>
+    protected static void Restart()
+    {
+        ClearScene();
+        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+    }
+
+    /// <summary>Nothing answers the game's HTTP.</summary>
+    protected static void ServerStopped()
+    {
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
     }
 
     /// <summary>The server stand-in on a free port; the game's HTTP goes through it as its proxy.</summary>

@@ -23,8 +23,7 @@ public class ScreenTests : Scene
         Assert.False(SoundManager.GetSoundState() || SoundManager.GetFxState());
         Assert.Equal("btnVolumenOff", Texture("Silencio"));
 
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
-        Engine.Clear(o => o.name == "BIMAnager");
+        Restart();
         Open("MenuInicioNew");
         Assert.Equal("btnVolumenOff", Texture("Silencio"));
         Tap("Silencio");

@@ -49,7 +49,7 @@ public class TrackingTests : Scene
     {
         BIManager manager = Manager();
         Server();
-        System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+        ServerStopped();
         Send(manager, LoginUrl("retry"));
         Send(manager, LoginUrl("retry"));
         FramesUntil(() => m_log.ToString().Split("ERROR EN LA LLAMADA").Length == 3);
@@ -66,8 +66,7 @@ public class TrackingTests : Scene
         BIManager manager = Manager();
         Send(manager, LoginUrl("saved"));
         manager.SaveEventsToMemory();
-        Engine.Clear(o => o.name == "BIMAnager");
-        PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+        Restart();
 
         BIManager reloaded = Manager();
         Assert.False(PlayerPrefs.HasKey("BIEvent#0"));
