@@ -116,9 +116,9 @@ public static class BIInterface
                 eventUrl += "/" + playerId.ToString();
                 break;
             case EventType.Publicidad:
-                // The tapped ad link goes in as a raw segment at index 9, with the timestamp after
-                // it.
-                eventUrl += "/" + Blackboard.LastAdUrlOpened;
+                // The tapped ad link goes in escaped as one segment at index 9, with the timestamp
+                // after it.
+                eventUrl += "/" + System.Uri.EscapeDataString(Blackboard.LastAdUrlOpened);
                 eventUrl += "/" + System.DateTime.Now.ToString("yyyyMMddHHmmss");
                 break;
         }

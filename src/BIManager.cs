@@ -4,7 +4,7 @@
  * and each request waits at most 6 s. A success removes the event; an error or timeout puts it
  * back to Waiting, to be retried in a later round. SaveEventsToMemory writes the URLs to
  * PlayerPrefs as "BIEvent#" plus an index, and Init reads them back, deletes the keys and uses
- * each URL's date segment as the id.
+ * each URL's date segment, numbered, as the id.
  */
 using UnityEngine;
 using System.Collections;
@@ -57,6 +57,11 @@ public class BIManager : MonoBehaviour
     bool[] m_freeBIEventsIndex;
 
     bool m_init = false;
+
+    /// <summary>
+    /// Numbers every event, so events of the same frame or second keep ids of their own.
+    /// </summary>
+    int m_eventNumber = 0;
 
     /// <summary>
     /// Inits the manager and loads the events stored in memory.
@@ -155,13 +160,12 @@ public class BIManager : MonoBehaviour
         newEvent.eventUrl = url;
 
         if (!loadedFromMemory)
-            newEvent.eventId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + Time.time.ToString();
+            newEvent.eventId = System.DateTime.Now.ToString("yyyyMMddHHmmss") + Time.time.ToString() + "#" + m_eventNumber++;
         else
         {
-            // Reloaded events take their URL's date as the id, so two saved events from the same
-            // second keep only the first.
+            // Reloaded events take their URL's date, numbered, as the id.
             string eventDate = GetDateFromEventUrl(url);
-            newEvent.eventId = eventDate;
+            newEvent.eventId = eventDate + "#" + m_eventNumber++;
         }
             
         newEvent.state = EventState.Waiting;
@@ -224,6 +228,7 @@ public class BIManager : MonoBehaviour
             BIEvent auxEvent = m_BIEvents[newEvent.eventId];
             auxEvent.state = EventState.Waiting;
             m_BIEvents[newEvent.eventId] = auxEvent;
+            www.Dispose();
 
             yield break;
         }
@@ -232,6 +237,7 @@ public class BIManager : MonoBehaviour
             Debug.Log("LLAMADA OK A " + newEvent.eventUrl);
             // Removed on success, so it is neither resent nor saved to disk.
             m_BIEvents.Remove(newEvent.eventId);
+            www.Dispose();
         }
     }
 
@@ -274,6 +280,9 @@ public class BIManager : MonoBehaviour
             if (i >= m_maxEventsStored)
                 break;
         }
+        // Keys left from an earlier, longer save would bring back events already sent.
+        for (int j = i; j < m_maxEventsStored; j++)
+            PlayerPrefs.DeleteKey(m_BIStoreDataPrefix + j.ToString());
         PlayerPrefs.Save();
         Debug.Log("================>SAVED EVENTS: " + i);
     }
@@ -296,11 +305,8 @@ public class BIManager : MonoBehaviour
 			date = urlValues[9];
 			break;
 		case BIInterface.EventType.Reto:
-			date = urlValues [10];
-			break;
 		case BIInterface.EventType.Publicidad:
-			// The ad link before the date holds slashes of its own, so the date is the last segment.
-			date = urlValues [urlValues.Length - 2];
+			date = urlValues [10];
 			break;
 		case BIInterface.EventType.InicioPartido:
 		case BIInterface.EventType.FinPartido:

@@ -40,6 +40,7 @@ public class CameraShake : MonoBehaviour
         if (m_curTime < 0f) 
 		{
 			m_alive = false;
+			m_mainCamera.transform.localPosition = m_initCameraPos;
 			return;
 		}
 

@@ -23,9 +23,9 @@ public class FireBall : MonoBehaviour {
 		if(!m_ball) return;
 		
 		if(m_ball.renderer.enabled)
-			gameObject.SetActive(true);
+			renderer.enabled = true;
 		else
-			gameObject.SetActive(false);
+			renderer.enabled = false;
 		
 		gameObject.transform.position = 
 			new Vector3(m_dummyFire.transform.position.x,m_ball.transform.position.y + Blackboard.fireBallPos.y,m_dummyFire.transform.position.z);

@@ -126,9 +126,8 @@ public class MenuCreditosNew : BaseScreen
 		for(int t = 0; t < m_texts.Count; t++)
 		{
 			Vector2 pixelOffset = m_texts[t].GetComponent<GUIText>().pixelOffset;
-			// The step is truncated to a whole pixel each frame. At 60 fps and 200 px/s, 3.33
-			// becomes 3. Below 1 px per frame nothing moves.
-			pixelOffset.y += (int)(Time.deltaTime * m_speed);
+			// The step keeps its fraction of a pixel, so the speed holds at any frame rate.
+			pixelOffset.y += Time.deltaTime * m_speed;
 			
 			m_texts[t].GetComponent<GUIText>().pixelOffset= pixelOffset;
 		}

@@ -51,7 +51,8 @@ public class MenuLoginValbeza : BaseScreen
         {
             if(m_errorDisplayed)
                 return;
-            SaveUserAndPass();
+            if (m_isTickActive)
+                SaveUserAndPass();
             
             RootControl.changeScreen("MenuEligeModoNew"); 
         };
@@ -261,11 +262,13 @@ public class MenuLoginValbeza : BaseScreen
             Debug.LogError(string.Format("Server not found\n{0}", www.error));
 
             ShowPopUp(LocalizationManager.GetTextById(153), "Error");
+            www.Dispose();
             yield break;
         }
 
         Debug.Log(www.text);
         string response = www.text;
+        www.Dispose();
 
         try
         {
@@ -310,7 +313,7 @@ public class MenuLoginValbeza : BaseScreen
                 Court.SetUnlockedValbezaPlayers(playerInfo);
             }
 
-            string campana = user["texto_campana"] as string;
+            string campana = user.ContainsKey("texto_campana") ? user["texto_campana"] as string : null;
             if (campana != null)
             {
                 ShowPopUp(campana, LocalizationManager.GetTextById(158));

@@ -45,16 +45,20 @@ public class HelperTests : Scene
         dummyFire.transform.parent = ball.transform;
         dummyFire.transform.localPosition = new Vector3(0.1f, 0.5f, 0.2f);
         GameObject fire = new GameObject("Fire");
+        fire.AddComponent<Renderer>();
         fire.AddComponent<FireBall>().Init(ball);
 
         ball.transform.position = new Vector3(1, 2, 3);
         Frames();
-        Assert.True(fire.activeSelf);
+        Assert.True(fire.renderer.enabled);
         Assert.Equal(new Vector3(1.1f, 2 + Blackboard.fireBallPos.y, 3.2f), fire.transform.position);
 
         ball.renderer.enabled = false;
         Frames();
-        Assert.False(fire.activeSelf);
+        Assert.False(fire.renderer.enabled);
+        ball.renderer.enabled = true;
+        Frames();
+        Assert.True(fire.renderer.enabled);
     }
 
     [Fact]

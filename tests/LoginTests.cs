@@ -85,6 +85,13 @@ public class LoginTests : Scene
     {
         Server();
         Open("MenuLoginValbeza");
+        Tap("textBoxPassword");
+        Engine.Type("canasta");
+        Frames();
+        Tap("Atras");
+        Assert.False(PlayerPrefs.HasKey("ValbezaPassword"));
+
+        Open("MenuLoginValbeza");
         Tap("TickTextBox");
         Login("jugador1", "canasta");
         Restart();

@@ -105,8 +105,9 @@ public class ScreenTests : Scene
     {
         Open("MenuCreditosNew");
         GUIText first = Find("MenuCreditosNew").transform.Find("Container").GetChild(0).GetComponent<GUIText>();
-        Frames(10);
-        Assert.True(first.pixelOffset.y > 0);
+        float start = first.pixelOffset.y;
+        Frames(10, 1f / 240f);
+        Assert.True(first.pixelOffset.y > start);
         Frames(30 * 30);
         Assert.NotNull(Find("MenuOpcionesNew"));
     }

@@ -60,6 +60,24 @@ public class TrackingTests : Scene
     }
 
     [Fact]
+    public void EventsOfOneFrameOrOneSecondAreAllKept()
+    {
+        Server();
+        BIManager manager = Manager();
+        manager.SendBIEvent(LoginUrl("frame"));
+        manager.SendBIEvent(LoginUrl("frame"));
+        FramesUntil(() => Received("frame") == 2);
+        Assert.Equal(2, Received("frame"));
+
+        string sameSecond = LoginUrl("second");
+        PlayerPrefs.SetString("BIEvent#0", sameSecond);
+        PlayerPrefs.SetString("BIEvent#1", sameSecond);
+        Send(Manager(), LoginUrl("second"));
+        FramesUntil(() => Received("second") == 3);
+        Assert.Equal(3, Received("second"));
+    }
+
+    [Fact]
     public void UnsentEventsAreSavedAndReloaded()
     {
         Server();
@@ -94,7 +112,12 @@ public class TrackingTests : Scene
         string head = "http://biservices.example/g00001/dev/";
         Assert.Equal("20260101120000", manager.GetDateFromEventUrl(head + "e00008/f00004/p00003/99999/20260101120000/"));
         Assert.Equal("20260101120001", manager.GetDateFromEventUrl(head + "e00002/f00004/p00003/99999/id99999/20260101120001/"));
-        Assert.Equal("20260101120002", manager.GetDateFromEventUrl(head + "e00006/f00004/p00003/99999/http://ads.example/a/b/20260101120002/"));
         Assert.Equal("20260101120003", manager.GetDateFromEventUrl(head + "e00010/f00004/p00003/99999/m00003/SI/20260101120003/1/9999/"));
+
+        Blackboard.LastAdUrlOpened = "http://ads.example/a/b";
+        BIInterface.AddBIEvent(BIInterface.EventType.Publicidad, BIInterface.PlatformEvent.android);
+        BIInterface.SaveEventsToDisk();
+        string ad = Enumerable.Range(0, 100).Select(i => PlayerPrefs.GetString("BIEvent#" + i)).First(u => u.Contains("/e00006/"));
+        Assert.Matches("^[0-9]{14}$", manager.GetDateFromEventUrl(ad));
     }
 }

@@ -18,6 +18,7 @@ static class Example
 
         new GameObject("CameraShake").AddComponent<CameraShake>().Init(0.3f, 0.2f);
         GameObject fire = new GameObject("FireBall");
+        fire.AddComponent<Renderer>();
         fire.AddComponent<FireBall>().Init(ball);
         DebugOSD.Instance.AddMessage("Perfect shot!", 0.4f);
         DebugOSD.Instance.Subscribe("Ball y", () => ball.transform.position.y.ToString("0.00"));
@@ -35,11 +36,10 @@ static class Example
         for (int frame = 1; frame <= 12; frame++)
         {
             ball.transform.position = ball.transform.position + new Vector3(0.5f, 0.25f, 0);
-            if (frame == 10)
-                ball.renderer.enabled = false;
+            ball.renderer.enabled = frame != 10 && frame != 11;
             Engine.Step(0.05f);
             Console.WriteLine("frame {0}: camera {1}, fire {2} {3}, overlay [{4}]", frame, camera.transform.localPosition,
-                fire.activeSelf ? "shown at" : "hidden at", fire.transform.position, string.Join("; ", GUI.records));
+                fire.renderer.enabled ? "shown at" : "hidden at", fire.transform.position, string.Join("; ", GUI.records));
         }
         Engine.Quit();
     }

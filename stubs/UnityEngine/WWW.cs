@@ -1,5 +1,6 @@
 // Stand-in for the engine's WWW (not the engine): a real HTTP request through HttpClient, which
-// honours http_proxy; isDone turns true when the answer or the failure has arrived.
+// honours http_proxy; isDone turns true when the answer or the failure has arrived, and Dispose
+// cancels a request still under way.
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -12,8 +13,9 @@ namespace UnityEngine
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
     }
 
-    public class WWW
+    public class WWW : System.IDisposable
     {
+        readonly System.Threading.CancellationTokenSource m_cancel = new System.Threading.CancellationTokenSource();
         readonly Task m_task;
         public string url { get; private set; }
         public string error { get; private set; }
@@ -35,8 +37,8 @@ namespace UnityEngine
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    HttpResponseMessage response = form == null ? await client.GetAsync(url) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                    bytes = await response.Content.ReadAsByteArrayAsync();
+                    HttpResponseMessage response = form == null ? await client.GetAsync(url, m_cancel.Token) : await client.PostAsync(url, new FormUrlEncodedContent(form.fields), m_cancel.Token);
+                    bytes = await response.Content.ReadAsByteArrayAsync(m_cancel.Token);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -45,5 +47,7 @@ namespace UnityEngine
                 error = e.Message;
             }
         }
+
+        public void Dispose() { m_cancel.Cancel(); }
     }
 }
