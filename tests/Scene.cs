@@ -87,14 +87,15 @@ public abstract class Scene
             Engine.Step(deltaTime);
     }
 
-    /// <summary>Frames until the condition holds, for at most five seconds of real time.</summary>
+    /// <summary>Frames until the condition holds, for at most five seconds of real time. Frames keep
+    /// the pace of real time, so the game's request timeouts do too.</summary>
     protected static void FramesUntil(System.Func<bool> condition)
     {
         System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         while (!condition() && clock.Elapsed.TotalSeconds < 5)
         {
             Frames();
-            System.Threading.Thread.Sleep(5);
+            System.Threading.Thread.Sleep(33);
         }
     }
 
