@@ -236,7 +236,7 @@ public class MenuLoginValbeza : BaseScreen
     // Se envian los datos de login al servidor y se genera la lista de jugadores.
     IEnumerator SendLoginPetition()
     {
-        string url = "http://app.gamestudio.example/ws/login.php";
+        string url = "https://app.gamestudio.example/ws/login.php";
         url = System.Uri.EscapeUriString(url);
         WWWForm form = new WWWForm();
         form.AddField("usuario", m_realUser);

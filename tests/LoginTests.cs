@@ -24,6 +24,7 @@ public class LoginTests : Scene
         Login("jugador1", "canasta");
         Assert.Equal("*******", Text("textPassword"));
         FramesUntil(() => Find("PopUp") != null);
+        Assert.Contains("Tunnel: CONNECT app.gamestudio.example:443", m_log.ToString());
         Assert.Equal("The summer league is open!", Text("PopUpText"));
         Assert.Equal(12, PlayerPrefs.GetInt("ValbezaUserServer"));
         Assert.Equal(new Dictionary<string, string> { { "Pepe", "1" }, { "Lucas", "0" } }, Court.UnlockedValbezaPlayers);

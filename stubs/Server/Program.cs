@@ -1,7 +1,7 @@
 // Stand-in for the game's own servers (not those servers): one app on 127.0.0.1 that the game
-// reaches through http_proxy. It answers the Valbeza login from data/users.json, serves the banner
-// data (data/ads.json) and its frame images (data/ads/), and records each tracking URL it receives
-// (listed at /received). Usage: dotnet run --project stubs/Server [PORT]
+// reaches through http_proxy and https_proxy (Tunnel.cs). It answers the Valbeza login from
+// data/users.json, serves the banner data (data/ads.json) and its frame images (data/ads/), and
+// records each tracking URL it receives (listed at /received). Usage: dotnet run --project stubs/Server [PORT]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +32,7 @@ public static class GameServer
         string data = Path.Combine(AppContext.BaseDirectory, "data");
         WebApplicationBuilder builder = WebApplication.CreateSlimBuilder();
         builder.WebHost.UseUrls(url);
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.ConfigureEndpointDefaults(listen => listen.Use(next => connection => Tunnel.Run(connection, next))));
         builder.Logging.ClearProviders();
         WebApplication app = builder.Build();
 
