@@ -1,7 +1,8 @@
 // Stand-in for the game's own servers (not those servers): one app on 127.0.0.1 that the game
 // reaches through http_proxy and https_proxy (Tunnel.cs). It answers the Valbeza login from
 // data/users.json, serves the banner data (data/ads.json) and its frame images (data/ads/), and
-// records each tracking URL it receives (listed at /received). Usage: dotnet run --project stubs/Server [PORT]
+// records each tracking URL it receives (listed at /received).
+// Usage: dotnet run --project stubs/Server [PORT]
 using System;
 using System.Collections.Generic;
 using System.IO;

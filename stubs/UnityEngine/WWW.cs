@@ -1,6 +1,6 @@
 // Stand-in for the engine's WWW (not the engine): a real HTTP request through HttpClient, which
-// honours http_proxy; isDone turns true when the answer or the failure has arrived, and Dispose
-// cancels a request still under way.
+// honours http_proxy and https_proxy; isDone turns true when the answer or the failure has arrived,
+// and Dispose cancels a request still under way.
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
