@@ -45,7 +45,7 @@ public class AdManager : MonoBehaviour
     /// Screen rectangle that both sizes the banner as its pixelInset and serves as the tap hit area
     /// in UpdateInput.
     /// </summary>
-    Rect m_addSize;
+    Rect m_adSize;
 
     InputInterface m_touchManager;
 
@@ -222,8 +222,8 @@ public class AdManager : MonoBehaviour
 
         // Stored so that the tap test in UpdateInput uses the same rectangle the banner is drawn
         // in.
-        m_addSize = Utils.GetScaleForBanner(m_curAdData.position, m_curAdData.size, m_banner.GetComponent<GUITexture>());
-        m_banner.GetComponent<GUITexture>().pixelInset = m_addSize;
+        m_adSize = Utils.GetScaleForBanner(m_curAdData.position, m_curAdData.size, m_banner.GetComponent<GUITexture>());
+        m_banner.GetComponent<GUITexture>().pixelInset = m_adSize;
 
     }
 
@@ -254,14 +254,14 @@ public class AdManager : MonoBehaviour
 
     void UpdateInput()
     {
-        // Only taps count, and the touch position is compared directly with m_addSize, so both
+        // Only taps count, and the touch position is compared directly with m_adSize, so both
         // must be in the same screen coordinates.
         InputInterface.GestureType gestureType = m_touchManager.GetGestureType();
         if (gestureType == InputInterface.GestureType.Tap)
         {
             Vector2 initTapPosition = m_touchManager.GetCurrentPosition();
 
-            if (m_addSize.Contains(initTapPosition))
+            if (m_adSize.Contains(initTapPosition))
             {
                 // Set before the event is added, because the Publicidad URL built in BIInterface
                 // reads LastAdUrlOpened.

@@ -13,12 +13,12 @@ public class BaseMenu : MonoBehaviour
         Static
     }
 
-    protected InputInterface u;
+    protected InputInterface m_input;
     protected MenuManager m_menuManager;
 
     public void Init(string background, InputInterface touchManager, MenuManager menuManager)
     {
-        u = touchManager;
+        m_input = touchManager;
         m_menuManager = menuManager;
         gameObject.name = "BaseMenu";
 
@@ -63,7 +63,7 @@ public class BaseMenu : MonoBehaviour
     {
         GameObject button = AddElement(position, name, texture, true);
         if (type == Button.ButtonType.TwoStatesImage)
-            button.AddComponent<TwoStatesImage>().Init(texture, secondTexture, u);
+            button.AddComponent<TwoStatesImage>().Init(texture, secondTexture, m_input);
     }
 
     protected void AddDecorativeElement(Vector2 position, string name, string texture, string text, DecorativeElements type, int layer = 0)
@@ -115,7 +115,7 @@ public class BaseMenu : MonoBehaviour
 
     protected virtual void Update()
     {
-        string touchButton = CheckInput(u.GetCurrentPosition(), u.GetGestureType());
+        string touchButton = CheckInput(m_input.GetCurrentPosition(), m_input.GetGestureType());
         if (touchButton != "none")
             m_menuManager.ChangeState(touchButton);
     }

@@ -97,7 +97,7 @@ public class BaseScreen : MonoBehaviour
         return guiText;
     }
 
-    protected void chageZText(GameObject text, float z)
+    protected void changeZText(GameObject text, float z)
     {
         Vector3 position = text.transform.localPosition;
         position.z = z;

@@ -55,7 +55,7 @@ public class MenuInicio : BaseMenu
 
     private void Update()
     {
-        string touchButton = CheckInput(u.GetCurrentPosition(), u.GetGestureType());
+        string touchButton = CheckInput(m_input.GetCurrentPosition(), m_input.GetGestureType());
 
         UpdateNotifications();
 
