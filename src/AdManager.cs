@@ -160,9 +160,9 @@ public class AdManager : MonoBehaviour
 
         // BANNER
         m_banner.GetComponent<GUITexture>().texture = m_defaultBannerTextures[0];
-        // Places the default banner with a fixed (0, 860) position and a 640x100 size through
+        // Places the default banner with a fixed (0, 860) position and the banner size through
         // Utils.GetScaleForBanner.
-        Rect pixelInsetRect = Utils.GetScaleForBanner(new Vector2(0f, 860f), new Vector2(640f, 100f), m_banner.GetComponent<GUITexture>());
+        Rect pixelInsetRect = Utils.GetScaleForBanner(new Vector2(0f, 860f), Blackboard.BannerSize, m_banner.GetComponent<GUITexture>());
         m_banner.GetComponent<GUITexture>().pixelInset = pixelInsetRect;
         // With a zero scale, the pixelInset alone sets the on-screen size of a GUITexture.
         m_banner.transform.localScale = Vector3.zero;

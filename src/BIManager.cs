@@ -293,7 +293,7 @@ public class BIManager : MonoBehaviour
 		// InicioPartido; "e00010" gives FinPartidoValbeza. An unlisted code returns an empty
 		// string.
 		string[] urlValues = url.Split('/');
-		int eventTypeId = System.Convert.ToInt32(urlValues[5].ToString().Substring(4,2));
+		int eventTypeId = System.Convert.ToInt32(urlValues[5].Substring(4,2));
 		BIInterface.EventType eventType = (BIInterface.EventType) eventTypeId;
 		string date = string.Empty;
 		

@@ -96,7 +96,7 @@ public static class Blackboard
 	{
 		// PlayerPrefs.GetFloat returns 0 when the key is absent, so the match id is 0 before the
 		// first AddNewMatch.
-		return (float) PlayerPrefs.GetFloat("GamesPlayed");
+		return PlayerPrefs.GetFloat("GamesPlayed");
 	}
 	
 	public static void AddNewMatch()

@@ -24,7 +24,7 @@ public class CameraShake : MonoBehaviour
 
     public void Init(float time, float intensity)
 	{
-        m_mainCamera = GameObject.Find("Main Camera").gameObject;
+        m_mainCamera = GameObject.Find("Main Camera");
         m_initCameraPos = m_mainCamera.transform.localPosition;
         m_lastCamPos = m_mainCamera.transform.position;
         // Countdown in seconds; the shake stops on the first frame after it drops below 0.

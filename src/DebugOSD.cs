@@ -52,9 +52,9 @@ public class DebugOSD : MonoBehaviour
 	/// <summary>
 	/// Time is in seconds; for example, 2 at 60 frames per second lasts about 120 frames.
 	/// </summary>
-	public void AddMessage(string aux, float time)
+	public void AddMessage(string message, float time)
 	{
-		m_tempMessages.Add(new TempMessage(aux,time));
+		m_tempMessages.Add(new TempMessage(message,time));
 	}
 
     /// <summary>

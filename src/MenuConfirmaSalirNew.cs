@@ -10,7 +10,7 @@ public class MenuConfirmaSalirNew : BaseScreen
 	{
 		// The YES handler resets timeScale to 1 so the game is not left frozen after leaving a
 		// paused match. It then ends the match before changing screen.
-		Event _temp_event = delegate(object _param)
+		Event _yes_event = delegate(object _param)
 		{
 			Time.timeScale = 1;
 			Court.EndMenuGame();
@@ -23,19 +23,17 @@ public class MenuConfirmaSalirNew : BaseScreen
 		addElement ( "Popup", "UI/Textures/Varios/pop-up", new Vector3( 0.5f, 0.35f, -9f ), Anchor.center, null, true );
 
 		GameObject si = addElement ( "Si", "UI/Textures/Botones/Btn_peqX", new Vector3( 0.5f, 0.4f, -8f ), Anchor.center, null, false );
-		si.AddComponent < ButtonControl > ().OnEvent = _temp_event;
-		TextElement siText = addText( "TextSi", LocalizationManager.GetTextById(129), new Rect( 0f, 0.06f, 0.406f, 0.0468f ),TextAlignment.Center, false, Blackboard.colorBlueButtonMenu, TextElement.FontSize.Big, si.transform );
+		si.AddComponent < ButtonControl > ().OnEvent = _yes_event;
+		addText( "TextSi", LocalizationManager.GetTextById(129), new Rect( 0f, 0.06f, 0.406f, 0.0468f ),TextAlignment.Center, false, Blackboard.colorBlueButtonMenu, TextElement.FontSize.Big, si.transform );
 
-		// Reassigning this variable leaves the YES button's handler unchanged, because OnEvent
-		// already holds the earlier delegate.
-		_temp_event = delegate(object _param)
+		Event _no_event = delegate(object _param)
 		{
 			RootControl.changeScreen ( "MenuOpcionesInGameNew" );
 		};
 
 		GameObject no = addElement ( "No", "UI/Textures/Botones/Btn_peqX", new Vector3( 0.5f, 0.24f, -8f ), Anchor.center, null, false );
-		no.AddComponent < ButtonControl > ().OnEvent = _temp_event;
-		TextElement noText = addText( "TextNo", LocalizationManager.GetTextById(130), new Rect(0f, 0.06f, 0.406f, 0.0468f ),TextAlignment.Center, false, Blackboard.colorBlueButtonMenu, TextElement.FontSize.Big, no.transform );
+		no.AddComponent < ButtonControl > ().OnEvent = _no_event;
+		addText( "TextNo", LocalizationManager.GetTextById(130), new Rect(0f, 0.06f, 0.406f, 0.0468f ),TextAlignment.Center, false, Blackboard.colorBlueButtonMenu, TextElement.FontSize.Big, no.transform );
 
 		addText( "Advertencia", LocalizationManager.GetTextById(111), new Rect( 0.5f, 0.51f, 0.7f, 0.0468f ), TextAlignment.Center, false, Color.white, TextElement.FontSize.Medium );
 		addText( "Title", LocalizationManager.GetTextById(128), new Rect( 0.5f, 0.935f, 0.65f, 0.0447f ), TextAlignment.Center, true, Color.white, TextElement.FontSize.Big );

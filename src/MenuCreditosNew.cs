@@ -17,7 +17,7 @@ public class MenuCreditosNew : BaseScreen
 	{
 		m_backButtonScreen = "MenuOpcionesNew";
 		
-		Event _temp_event = delegate(object _param)
+		Event _back_event = delegate(object _param)
 		{
 			RootControl.changeScreen ( "MenuOpcionesNew" );
 		};
@@ -36,7 +36,7 @@ public class MenuCreditosNew : BaseScreen
 		addElement ( "Barra", "UI/Textures/Varios/fondoTitu", new Vector3( 0.5f, 0.92f, 1.1f ), Anchor.center, null, true );
 		
 		GameObject back = addElement ( "Atras", "UI/Textures/Botones/btnVolver", new Vector3( 0.1f, 0.92f, 1.2f ), Anchor.center, null, false );
-		back.AddComponent < ButtonControl > ().OnEvent = _temp_event;
+		back.AddComponent < ButtonControl > ().OnEvent = _back_event;
 		
 		changeZText(addText( "Title", "CREDITS (Alphabetic order)", new Rect( 0.5f, 0.935f, 0.7f, 0.0447f ), TextAlignment.Center, true, default(Color?), TextElement.FontSize.Auto), 1.3f );
 		

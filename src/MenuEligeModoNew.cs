@@ -10,7 +10,7 @@ public class MenuEligeModoNew : BaseScreen
 	{
 		m_backButtonScreen = "MenuInicioNew";
 		
-		Event _temp_event = delegate(object _param)
+		Event _back_event = delegate(object _param)
 		{
 			RootControl.changeScreen ( "MenuInicioNew" );
 		};
@@ -40,7 +40,7 @@ public class MenuEligeModoNew : BaseScreen
 		addElement ( "Background", "UI/Textures/BG/bgX", new Vector3( 0.5f, 0.5f, -10f ), Anchor.center, null, true );
 
 		GameObject back = addElement ( "Atras", "UI/Textures/Botones/btnVolver", new Vector3( 0.1f, 0.92f, -8f ), Anchor.center, null, false );
-		back.AddComponent < ButtonControl > ().OnEvent = _temp_event;
+		back.AddComponent < ButtonControl > ().OnEvent = _back_event;
 
 		GameObject valbeza = addElement ( "Valbeza", "UI/Textures/Botones/btnValbeza", new Vector3( 0.5f, 0.72f, -8f ), Anchor.center, null, false );
 		valbeza.AddComponent < ButtonControl > ().OnEvent = _valbeza_event;

@@ -33,8 +33,6 @@ public class MenuInicio : BaseMenu
         base.Init("UI/Textures/BG/bg_mainMenuX", touchManager, menuManager);
         base.gameObject.name = "MenuInicio";
 
-        Vector2 posInit = Utils.GetPositionInRatio(new Vector2(163, 50));
-
         // Creamos jugador decorativo.
         AddDecorativeElement(new Vector2(93, 0), "LogoJugador", "UI/Textures/Varios/playerIntro", string.Empty, BaseMenu.DecorativeElements.Static, 0);
 

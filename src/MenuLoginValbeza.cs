@@ -118,12 +118,8 @@ public class MenuLoginValbeza : BaseScreen
             StartCoroutine(SendLoginPetition());
         };
 
-        string buttonText = string.Empty;
-
         GameObject playButtonText = addText("SendButtonText", LocalizationManager.GetTextById(143), new Rect (0, 0, 0.4f, 0.3f), TextAlignment.Left, false, Blackboard.colorBrownMenu, TextElement.FontSize.Big, m_playButton.transform);
-        Vector3 sendButtonTextPos = playButtonText.transform.localPosition;
-        sendButtonTextPos = new Vector3(-0.21f, 0.16f, 4);
-        playButtonText.transform.localPosition = sendButtonTextPos;
+        playButtonText.transform.localPosition = new Vector3(-0.21f, 0.16f, 4);
 
         m_isTickActive = IsTickActive();
 
