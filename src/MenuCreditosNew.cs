@@ -38,7 +38,7 @@ public class MenuCreditosNew : BaseScreen
 		GameObject back = addElement ( "Atras", "UI/Textures/Botones/btnVolver", new Vector3( 0.1f, 0.92f, 1.2f ), Anchor.center, null, false );
 		back.AddComponent < ButtonControl > ().OnEvent = _back_event;
 		
-		changeZText(addText( "Title", "CREDITS (Alphabetic order)", new Rect( 0.5f, 0.935f, 0.7f, 0.0447f ), TextAlignment.Center, true, default(Color?), TextElement.FontSize.Auto), 1.3f );
+		changeZText(addText( "Title", "CREDITS (Alphabetic order)", new Rect( 0.5f, 0.935f, 0.7f, 0.0447f ), TextAlignment.Center, true, null, TextElement.FontSize.Auto), 1.3f );
 		
 		
 		AddTitle("SOUL HEAD COACHS");

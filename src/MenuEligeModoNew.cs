@@ -51,7 +51,7 @@ public class MenuEligeModoNew : BaseScreen
 		GameObject survival = addElement ( "Survival", "UI/Textures/Botones/btnSurvivalChallenge", new Vector3( 0.5f, 0.239f, -8f ), Anchor.center, null, false );
 		survival.AddComponent < ButtonControl > ().OnEvent = _survival_event;
 
-		addText( "Title", LocalizationManager.GetTextById(24), new Rect( 0.5f, 0.935f, 0.52f, 0.0447f ), TextAlignment.Center, true, default(Color?), TextElement.FontSize.Auto );
+		addText( "Title", LocalizationManager.GetTextById(24), new Rect( 0.5f, 0.935f, 0.52f, 0.0447f ), TextAlignment.Center, true, null, TextElement.FontSize.Auto );
 		
 	}
 }

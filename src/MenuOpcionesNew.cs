@@ -24,6 +24,6 @@ public class MenuOpcionesNew : BaseScreen
 		creditos.AddComponent < ButtonControl > ().OnEvent = delegate(object _param) { RootControl.changeScreen ( "MenuCreditosNew" ); };
 		addText( "TextCreditos", LocalizationManager.GetTextById(12), new Rect( 0f, 0.06f, 0.406f, 0.0468f ), TextAlignment.Center, false, Blackboard.colorBlueButtonMenu, TextElement.FontSize.Big, creditos.transform );
 
-		addText( "Title", LocalizationManager.GetTextById(9), new Rect( 0.5f, 0.935f, 0.52f, 0.0447f ), TextAlignment.Center, true, default(Color?), TextElement.FontSize.Auto );
+		addText( "Title", LocalizationManager.GetTextById(9), new Rect( 0.5f, 0.935f, 0.52f, 0.0447f ), TextAlignment.Center, true, null, TextElement.FontSize.Auto );
 	}
 }
